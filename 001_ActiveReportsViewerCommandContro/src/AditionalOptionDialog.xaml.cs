@@ -1,0 +1,23 @@
+using System.Windows;
+
+namespace ActiveReportsViewerCommand.Controls
+{
+    public partial class AditionalOptionDialog : Window
+    {
+        public AditionalOptionDialog()
+        {
+            InitializeComponent();
+        }
+
+        private void OK_Button_Click(object sender, RoutedEventArgs e)
+        {
+            // Setting DialogResult closes the dialog and makes ShowDialog return this value.
+            this.DialogResult = true;
+        }
+
+        private void Cancel_Button_Click(object sender, RoutedEventArgs e)
+        {
+            this.DialogResult = false;
+        }
+    }
+}
