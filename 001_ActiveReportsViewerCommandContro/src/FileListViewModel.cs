@@ -43,6 +43,8 @@ public class FileListViewModel
 
     public ObservableCollection<FileViewModel> Files { get; set; } = new();
 
+    public string DesignerFilesFolder => System.IO.Path.Combine(EditorViewModel.Context.ForguncyUploadFilesFolderPath, "ActiveReportsViewerCommand\\DesignerFiles");
+
     public FileListViewModel(ActiveReportsEditorViewModel editorViewModel)
     {
         EditorViewModel = editorViewModel;
@@ -65,6 +67,15 @@ public class FileListViewModel
         // Adding or removing an item can change which items can move up or down, so every item
         // re-raises Moveable.
         RefreshItemsMoveable();
+    }
+
+    /// <summary>
+    /// Copies a file into the designer files folder as "&lt;Guid&gt;_name": the 37 characters that
+    /// ShortDesginerFile drops again.
+    /// </summary>
+    public (bool, string) CopyToDesignerFilesFolder(string sourceFilePath, string name)
+    {
+        return FileHelper.CopyFileToPluginFolder(DesignerFilesFolder, sourceFilePath, Guid.NewGuid() + "_" + name);
     }
 
     public void RemoveFile(FileViewModel fileViewModel)

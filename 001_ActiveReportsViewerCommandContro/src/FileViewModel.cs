@@ -106,9 +106,8 @@ namespace ActiveReportsViewerCommand.Controls
 
         public string DesignerFileLocalPath
         {
-            // Throws if Owner or its EditorViewModel is null; the subfolder must match where files
-            // are copied.
-            get { return System.IO.Path.Combine(Owner.EditorViewModel.Context.ForguncyUploadFilesFolderPath, "ActiveReportsViewerCommand\\DesignerFiles", FileName); }
+            // Throws if Owner or its EditorViewModel is null.
+            get { return System.IO.Path.Combine(Owner.DesignerFilesFolder, FileName); }
         }
 
         public FileViewModel(FileListViewModel owner, string fileName)

@@ -5,18 +5,6 @@ using System.Windows.Input;
 
 namespace ActiveReportsViewerCommand.Controls
 {
-    public class PassValueItem
-    {
-        public object Source { get; set; }
-        public object Target { get; set; }
-
-        public PassValueItem(object source, object target)
-        {
-            Source = source;
-            Target = target;
-        }
-    }
-
     public class PassValueItemViewModel : ViewModelBase
     {
         private CellViewModel _source;
