@@ -51,6 +51,7 @@ namespace ActiveReportsViewerCommand.Controls
                 {
                     _fileName = value;
                     OnPropertyChanged(nameof(FileName));
+                    OnPropertyChanged(nameof(ShortDesginerFile));
                 }
             }
         }
