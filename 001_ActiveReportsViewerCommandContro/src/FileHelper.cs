@@ -33,7 +33,9 @@ namespace ActiveReportsViewerCommand.Controls
 
                 string fileContent = jsonObj.ToString();
 
-                string fileName = Path.ChangeExtension(Path.GetTempFileName(), ".rdlx-json");
+                string tempFileName = Path.GetTempFileName();
+                string fileName = Path.ChangeExtension(tempFileName, ".rdlx-json");
+                File.Delete(tempFileName);
                 // fileName is already an absolute temp path, so Combine returns it unchanged.
                 File.WriteAllText(Path.Combine(Path.GetTempPath(), fileName), fileContent);
 
