@@ -98,15 +98,15 @@ namespace ActiveReportsViewerCommand.Controls
 
         public override void Execute(object parameter)
         {
-            var dialog = new AditionalOptionDialog { Title = "生成报表文件" };
-            dialog.AdditonalCheckBox.Content = "固定页面布局";
+            var dialog = new AdditionalOptionDialog { Title = "生成报表文件" };
+            dialog.AdditionalCheckBox.Content = "固定页面布局";
             if (dialog.ShowDialog() != true)
             {
                 return;
             }
 
             var fileList = Owner.Owner;
-            var tempFile = FileHelper.GetFrontEndDesignerFile(fileList.DataSources, fileList.DataSets, fileList.ReportParameters, dialog.AdditonalCheckBox.IsChecked == true);
+            var tempFile = FileHelper.GetFrontEndDesignerFile(fileList.DataSources, fileList.DataSets, fileList.ReportParameters, dialog.AdditionalCheckBox.IsChecked == true);
             var (copied, fileName) = fileList.CopyToDesignerFilesFolder(tempFile, Owner.FileName + ".rdlx-json");
             File.Delete(tempFile);
             if (copied)
@@ -137,7 +137,7 @@ namespace ActiveReportsViewerCommand.Controls
 
         public override bool CanExecute(object parameter)
         {
-            return Owner.IsRdlxJsonfFile;
+            return Owner.IsRdlxJsonFile;
         }
 
         public override void Execute(object parameter)
@@ -154,7 +154,7 @@ namespace ActiveReportsViewerCommand.Controls
 
         public override void Execute(object parameter)
         {
-            var dialog = new SaveFileDialog { FileName = Owner.ShortDesginerFile, Filter = ReportFileFilter };
+            var dialog = new SaveFileDialog { FileName = Owner.ShortDesignerFile, Filter = ReportFileFilter };
             // The dialog has already asked before an existing file is replaced.
             if (dialog.ShowDialog() == true)
             {
@@ -171,14 +171,14 @@ namespace ActiveReportsViewerCommand.Controls
 
         public override void Execute(object parameter)
         {
-            var dialog = new AditionalOptionDialog { Title = "移除文件 " + Owner.ShortDesginerFile };
-            dialog.AdditonalCheckBox.Content = "同时从磁盘删除文件";
+            var dialog = new AdditionalOptionDialog { Title = "移除文件 " + Owner.ShortDesignerFile };
+            dialog.AdditionalCheckBox.Content = "同时从磁盘删除文件";
             if (dialog.ShowDialog() != true)
             {
                 return;
             }
 
-            if (dialog.AdditonalCheckBox.IsChecked == true)
+            if (dialog.AdditionalCheckBox.IsChecked == true)
             {
                 Owner.DeleteFileFromDisk();
             }

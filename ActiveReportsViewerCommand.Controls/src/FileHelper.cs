@@ -10,8 +10,8 @@ namespace ActiveReportsViewerCommand.Controls
 {
     public static class FileHelper
     {
-        private const string EMPETY_TEMPLATE = "ActiveReportsViewerCommand.Templates.EmptyTemplate.rdlx-json";
-        private const string EMPETY_TEMPLATE_FIXED = "ActiveReportsViewerCommand.Templates.EmptyTemplateFixed.rdlx-json";
+        private const string EMPTY_TEMPLATE = "ActiveReportsViewerCommand.Templates.EmptyTemplate.rdlx-json";
+        private const string EMPTY_TEMPLATE_FIXED = "ActiveReportsViewerCommand.Templates.EmptyTemplateFixed.rdlx-json";
 
         /// <summary>
         /// Returns the path of a temp file holding the chosen embedded template with its data
@@ -19,7 +19,7 @@ namespace ActiveReportsViewerCommand.Controls
         /// </summary>
         public static string GetFrontEndDesignerFile(DataSource[] dataSources, DataSet[] dataSets, ReportParameter[] reportParameters, bool isFixedPage)
         {
-            string templateFile = isFixedPage ? EMPETY_TEMPLATE_FIXED : EMPETY_TEMPLATE;
+            string templateFile = isFixedPage ? EMPTY_TEMPLATE_FIXED : EMPTY_TEMPLATE;
 
             using (Stream stream = Assembly.GetExecutingAssembly().GetManifestResourceStream(templateFile))
             using (var sr = new StreamReader(stream))

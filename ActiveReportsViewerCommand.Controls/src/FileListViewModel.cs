@@ -71,7 +71,7 @@ public class FileListViewModel
 
     /// <summary>
     /// Copies a file into the designer files folder as "&lt;Guid&gt;_name": the 37 characters that
-    /// ShortDesginerFile drops again.
+    /// ShortDesignerFile drops again.
     /// </summary>
     public (bool, string) CopyToDesignerFilesFolder(string sourceFilePath, string name)
     {
@@ -129,7 +129,7 @@ public class FileListViewModel
             var attachmentFields = v.Columns.Where(c => c.ColumnType == ForguncyTableColumnType.Attachment).Select(
                 c =>
                 {
-                    return new CalcFiled(c.ColumnName + ForguncyBaseUrlParameter_Suffix,
+                    return new CalcField(c.ColumnName + ForguncyBaseUrlParameter_Suffix,
                         "=Parameters!ForguncyBaseUrl.Value+\"Upload/\"+Fields!" + c.ColumnName + ".Value");
                 });
             var dateFields = v.Columns.Where(c => c.ColumnType == ForguncyTableColumnType.Date).Select(c =>
@@ -140,7 +140,7 @@ public class FileListViewModel
                 // 0.5*86400 = 43200 seconds adds the time, giving noon.
                 var value =
                     "=DateAdd(\"s\",(Fields!" + c.ColumnName + ".Value-Floor(Fields!" + c.ColumnName + ".Value))*86400, DateAdd(\"d\",Floor(Fields!" + c.ColumnName + ".Value ),\"1899-12-30\"))";
-                return new CalcFiled(newName, value);
+                return new CalcField(newName, value);
             });
             var timeFields = v.Columns.Where(c => c.ColumnType == ForguncyTableColumnType.Time).Select(c =>
             {
@@ -149,7 +149,7 @@ public class FileListViewModel
                 // 1899-12-30 base date only carries the seconds and TimeValue keeps just the time
                 // part.
                 var value = "=TimeValue(DateAdd(\"s\",Fields!" + c.ColumnName + ".Value*86400,\"1899-12-30\"))";
-                return new CalcFiled(newName, value);
+                return new CalcField(newName, value);
             });
             var boolFields = v.Columns.Where(c => c.ColumnType == ForguncyTableColumnType.Bool).Select(c =>
             {
@@ -157,7 +157,7 @@ public class FileListViewModel
                 // Only a stored 1 maps to TRUE, and every other value, including null, maps to
                 // FALSE.
                 var value = "=IIF(Fields!" + c.ColumnName + ".Value=1,TRUE,FALSE)";
-                return new CalcFiled(newName, value);
+                return new CalcField(newName, value);
             });
             // The query fields come first, followed by calculated fields in a fixed order. The
             // suffixes keep their names apart from the source column names.

@@ -51,7 +51,7 @@ namespace ActiveReportsViewerCommand.Controls
                 {
                     _fileName = value;
                     OnPropertyChanged(nameof(FileName));
-                    OnPropertyChanged(nameof(ShortDesginerFile));
+                    OnPropertyChanged(nameof(ShortDesignerFile));
                 }
             }
         }
@@ -65,14 +65,14 @@ namespace ActiveReportsViewerCommand.Controls
                 {
                     _hasCreated = value;
                     OnPropertyChanged(nameof(HasCreated));
-                    // CreateFileVisiblity depends on HasCreated, so both notifications must fire
+                    // CreateFileVisibility depends on HasCreated, so both notifications must fire
                     // together for the view to update.
-                    OnPropertyChanged(nameof(CreateFileVisiblity));
+                    OnPropertyChanged(nameof(CreateFileVisibility));
                 }
             }
         }
 
-        public Visibility CreateFileVisiblity
+        public Visibility CreateFileVisibility
         {
             get
             {
@@ -84,11 +84,11 @@ namespace ActiveReportsViewerCommand.Controls
             }
         }
 
-        public bool IsRdlxJsonfFile {
+        public bool IsRdlxJsonFile {
             get { return !string.IsNullOrEmpty(FileName) && System.IO.Path.GetExtension(FileName) == ".rdlx-json"; }
         }
 
-        public string ShortDesginerFile
+        public string ShortDesignerFile
         {
             get
             {

@@ -39,14 +39,14 @@ namespace ActiveReportsViewerCommand.Controls
         /// Builds a connection string from the parts, e.g. url "a.json" and schema "s" give
         /// "jsondoc=a.json;schemadata=s"; null parts become empty text.
         /// </summary>
-        public static DataSource CreateFromJsonSource(string name, string url, string schemeData)
+        public static DataSource CreateFromJsonSource(string name, string url, string schemaData)
         {
             DataSource ds = new DataSource()
             {
                 Name = name,
                 ConnectionProperties = new ConnectionProperties()
                 {
-                    ConnectString = "jsondoc=" + url + ";schemadata=" + schemeData,
+                    ConnectString = "jsondoc=" + url + ";schemadata=" + schemaData,
                     DataProvider = "JSON",
                 }
             };
@@ -114,11 +114,11 @@ namespace ActiveReportsViewerCommand.Controls
         }
     }
 
-    public class CalcFiled : Field
+    public class CalcField : Field
     {
         public string Value { get; set; }
 
-        public CalcFiled(string name, string value)
+        public CalcField(string name, string value)
         {
             Name = name;
             Value = value;

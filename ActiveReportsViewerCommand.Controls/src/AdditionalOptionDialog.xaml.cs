@@ -2,9 +2,9 @@ using System.Windows;
 
 namespace ActiveReportsViewerCommand.Controls
 {
-    public partial class AditionalOptionDialog : Window
+    public partial class AdditionalOptionDialog : Window
     {
-        public AditionalOptionDialog()
+        public AdditionalOptionDialog()
         {
             InitializeComponent();
         }
