@@ -29,12 +29,10 @@ namespace ActiveReportsViewerCommand.Controls
                 {
                     ShowSideBar = value.ShowSideBar;
                     LicenseKey = value.LicenseKey;
-                    var emptyFileList = new List<FileViewModel>();
                     // A null list from the command yields an empty collection rather than a null
                     // one.
-                    FileListViewModel.Files = new ObservableCollection<FileViewModel>((value.Files?.Select(v => new FileViewModel(FileListViewModel, v)) ?? emptyFileList));
-                    var emptyPassValueItemList = new List<PassValueItemViewModel>();
-                    PassValueViewModel.Items = new ObservableCollection<PassValueItemViewModel>((value.PassValueItems?.Select(v => new PassValueItemViewModel(v.Source, v.Target)) ?? emptyPassValueItemList));
+                    FileListViewModel.Files = new ObservableCollection<FileViewModel>(value.Files?.Select(v => new FileViewModel(FileListViewModel, v)) ?? new List<FileViewModel>());
+                    PassValueViewModel.Items = new ObservableCollection<PassValueItemViewModel>(value.PassValueItems?.Select(v => new PassValueItemViewModel(v.Source, v.Target)) ?? new List<PassValueItemViewModel>());
                     // Adds the trailing blank row for input after loading; the getter filters it
                     // out again.
                     PassValueViewModel.TryCreateAnEmptyItem();

@@ -31,13 +31,10 @@ namespace ActiveReportsViewerCommand.Controls
                 jsonObj["DataSets"] = JArray.FromObject(dataSets);
                 jsonObj["ReportParameters"] = JArray.FromObject(reportParameters);
 
-                string fileContent = jsonObj.ToString();
-
                 string tempFileName = Path.GetTempFileName();
                 string fileName = Path.ChangeExtension(tempFileName, ".rdlx-json");
                 File.Delete(tempFileName);
-                // fileName is already an absolute temp path, so Combine returns it unchanged.
-                File.WriteAllText(Path.Combine(Path.GetTempPath(), fileName), fileContent);
+                File.WriteAllText(fileName, jsonObj.ToString());
 
                 return fileName;
             }

@@ -109,28 +109,26 @@ public class FileListViewModel
         var tableInfos = ((IBuilderContextBase)EditorViewModel.Context).EnumAllTableInfos();
         return tableInfos?.Select(v =>
         {
-            var tableName = v.TableName;
             // Each table's data source URL is an expression evaluated by the report. It joins the
             // base-address parameter with the table's OData path, so that parameter must exist in
             // ReportParameters.
-            var url = "=\"jsondoc=\"+Parameters!ForguncyBaseUrl.Value+\"OData/GetData/" + v.TableName + "\"";
-            return DataSource.CreateFromJsonSource(tableName, url);
+            var url = "=\"jsondoc=\"+" + ForguncyBaseUrlParameter_FullName + "+\"OData/GetData/" + v.TableName + "\"";
+            return DataSource.CreateFromJsonSource(v.TableName, url);
         });
     }
 
-    private IEnumerable<DataSet>? GetDataSets()
+    private IEnumerable<DataSet> GetDataSets()
     {
         var tableInfos = ((IBuilderContextBase)EditorViewModel.Context).EnumAllTableInfos();
         return tableInfos?.Select(v =>
         {
             var dataSetName = v.TableName + ForguncyDataSet_Suffix;
-            var tableName = v.TableName;
             var queryFields = v.Columns.Select<IColumnInfo, Field>(c => new QueryField(c.ColumnName, c.ColumnName));
             var attachmentFields = v.Columns.Where(c => c.ColumnType == ForguncyTableColumnType.Attachment).Select(
                 c =>
                 {
                     return new CalcField(c.ColumnName + ForguncyBaseUrlParameter_Suffix,
-                        "=Parameters!ForguncyBaseUrl.Value+\"Upload/\"+Fields!" + c.ColumnName + ".Value");
+                        "=" + ForguncyBaseUrlParameter_FullName + "+\"Upload/\"+Fields!" + c.ColumnName + ".Value");
                 });
             var dateFields = v.Columns.Where(c => c.ColumnType == ForguncyTableColumnType.Date).Select(c =>
             {
@@ -163,7 +161,7 @@ public class FileListViewModel
             // suffixes keep their names apart from the source column names.
             var allFields = queryFields.Concat(attachmentFields).Concat(dateFields).Concat(timeFields)
                 .Concat(boolFields).ToArray();
-            return new DataSet(dataSetName, tableName, allFields);
+            return new DataSet(dataSetName, v.TableName, allFields);
         });
     }
 }

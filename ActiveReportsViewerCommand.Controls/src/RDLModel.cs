@@ -23,7 +23,7 @@ namespace ActiveReportsViewerCommand.Controls
         /// </summary>
         public static DataSource CreateFromJsonSource(string name, string connectionString)
         {
-            DataSource ds = new DataSource()
+            return new DataSource()
             {
                 Name = name,
                 ConnectionProperties = new ConnectionProperties()
@@ -32,7 +32,6 @@ namespace ActiveReportsViewerCommand.Controls
                     DataProvider = "JSON",
                 }
             };
-            return ds;
         }
 
         /// <summary>
@@ -41,7 +40,7 @@ namespace ActiveReportsViewerCommand.Controls
         /// </summary>
         public static DataSource CreateFromJsonSource(string name, string url, string schemaData)
         {
-            DataSource ds = new DataSource()
+            return new DataSource()
             {
                 Name = name,
                 ConnectionProperties = new ConnectionProperties()
@@ -50,7 +49,6 @@ namespace ActiveReportsViewerCommand.Controls
                     DataProvider = "JSON",
                 }
             };
-            return ds;
         }
     }
 
