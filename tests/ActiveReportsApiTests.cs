@@ -5,7 +5,7 @@ using Xunit;
 namespace ActiveReportsViewerCommand.Tests;
 
 /// <summary>
-/// R1: GetDesignerFile, called through the server stand-in's routing as the Forguncy server calls it.
+/// GetDesignerFile, called through the server stand-in's routing as the Forguncy server calls it.
 /// </summary>
 public class ActiveReportsApiTests : IDisposable
 {

@@ -9,11 +9,11 @@ using Microsoft.AspNetCore.Http;
 
 namespace ActiveReportsViewerCommand
 {
-    public class ActiveReportsApi : GrapeCity.Forguncy.ServerApi.ForguncyApi
+    public class ActiveReportsApi : ForguncyApi
     {
         public const string SubFolder = "ActiveReportsViewerCommand/DesignerFiles";
 
-        [GetAttribute]
+        [Get]
         public async Task GetDesignerFile()
         {
             // Only the last path segment is used, URL-decoded, so an encoded separator or ".." can
